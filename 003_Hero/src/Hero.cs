@@ -514,7 +514,7 @@ namespace Hero
         public Image drawAvator()
         {
             int colori = index;
-            Image img = Image.FromFile(config.static_path + "\\img\\avator_back.png");
+            Image img = Image.FromFile(config.static_path + "/img/avator_back.png");
             Graphics g = Graphics.FromImage(img);
             if (inLeft)
             {
@@ -589,10 +589,10 @@ namespace Hero
             }
 
             // A set flag selects the _off image.
-            string ileft = haveItemLeft ? "\\img\\item_left_off.jpg" : 
-                "\\img\\item_left_on.jpg";
-            string iright = haveItemRight ? "\\img\\item_right_off.jpg" : 
-                "\\img\\item_right_on.jpg";
+            string ileft = haveItemLeft ? "/img/item_left_off.jpg" : 
+                "/img/item_left_on.jpg";
+            string iright = haveItemRight ? "/img/item_right_off.jpg" : 
+                "/img/item_right_on.jpg";
             ileft = config.static_path + ileft;
             iright = config.static_path + iright;
 

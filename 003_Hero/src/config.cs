@@ -18,11 +18,11 @@ namespace Hero
                 _startPath = value;
 
                 hero_path = value + "heros";
-                compare_path = value + "identification\\";
-                static_path = value + "static\\";
+                compare_path = value + "identification/";
+                static_path = value + "static/";
                 
                 sql_file = value + "dota2.db";
-                hero_xml_file = value + "heros\\hero.xml";
+                hero_xml_file = value + "heros/hero.xml";
 
                 // Checks the working directory, not StartPath.
                 if (File.Exists("debug.debug")) show_debug = true;
@@ -32,8 +32,8 @@ namespace Hero
         private static string _startPath = "";
         public static string hero_path = StartPath + "heros";
         
-        public static string compare_path = StartPath + "identification\\";
-        public static string static_path = StartPath + "static\\";
+        public static string compare_path = StartPath + "identification/";
+        public static string static_path = StartPath + "static/";
 
         /// <summary>
         /// Read once at type initialization, so changing debug later does not update these.
@@ -49,7 +49,7 @@ namespace Hero
         public static bool show_debug = false;
 
         public static string sql_file = StartPath +"dota2.db";
-        public static string hero_xml_file = StartPath + "heros\\hero.xml";
+        public static string hero_xml_file = StartPath + "heros/hero.xml";
 
         public static string pipe_name = "dota2_pipe";
 
