@@ -101,6 +101,21 @@ public class HeroTest
         win.click(itemRight);
         win.click(hero);
         Assert.Equal(101, ticksToFinish(lion));
+
+        // The right item taken off while cooling counts once the cooldown has run out.
+        win.click(hero);
+        win.click(itemRight);
+        Assert.Equal(101, ticksToFinish(lion));
+        win.click(hero);
+        Assert.Equal(161, ticksToFinish(lion));
+
+        // A slot with no hero found takes the item and cooldown clicks.
+        Hero.Hero none = new Hero.Hero(2, true, shot);
+        none.getAvator(2, 1f, 1920);
+        win.click(new Point(705, 130));
+        win.click(new Point(680, 100));
+        win.click(new Point(680, 100));
+        Assert.Equal(HeroBase.SkillState.NoStart, none.skillState);
     }
 
     [Fact]

@@ -39,9 +39,7 @@ namespace Hero
         {
             EnvironmentInfo.dotNetVersion = Environment.Version.ToString();
             EnvironmentInfo.OSVersion = Environment.OSVersion.VersionString;
-            // IntPtr.Size is 8 only in a 64-bit process, so this reports process bitness, not the
-            // OS's.
-            EnvironmentInfo.OSBits = IntPtr.Size == 8 ? "64" : "32";
+            EnvironmentInfo.OSBits = Environment.Is64BitOperatingSystem ? "64" : "32";
             SendUrl = config.collect_send_url;
             DataContractJsonSerializer ser = new DataContractJsonSerializer(EnvironmentInfo.GetType());
 

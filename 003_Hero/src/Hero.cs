@@ -71,8 +71,8 @@ namespace Hero
             else if (cr.id.StartsWith("item_right"))
             {
                 haveItemRight = !haveItemRight;
-                // While cooling, the swap waits until the cooldown is cancelled, which calls
-                // checkHaveA.
+                // While cooling, the swap waits until the cooldown is cancelled or finishes, both of
+                // which call checkHaveA.
                 if (skillState != SkillState.CDing)
                 {
                     checkHaveA();
@@ -104,13 +104,13 @@ namespace Hero
         }
 
         /// <summary>
-        /// Does nothing when the hero has no a_cd_time. Otherwise resets current and max times to
-        /// the pair matching haveItemRight. lastTimes shares HeroInfo's array here, but starting a
-        /// cooldown replaces it with a copy first.
+        /// Does nothing when the slot has no hero or the hero has no a_cd_time. Otherwise resets
+        /// current and max times to the pair matching haveItemRight. lastTimes shares HeroInfo's
+        /// array here, but starting a cooldown replaces it with a copy first.
         /// </summary>
         private void checkHaveA()
         {
-            if (haveItemRight && HeroInfo.hava_a_effect)
+            if (haveItemRight && HeroInfo != null && HeroInfo.hava_a_effect)
             {
                 lastTime = HeroInfo.a_cd_time;
                 lastTimes = HeroInfo.a_cd_times;
@@ -118,7 +118,7 @@ namespace Hero
                 lastMaxTimes = (HeroInfo.a_cd_times.Clone() as int[]);
                 CDDif = HeroInfo.a_cd_dif;
             }
-            else if (!haveItemRight && HeroInfo.hava_a_effect)
+            else if (!haveItemRight && HeroInfo != null && HeroInfo.hava_a_effect)
             {
                 lastTime = HeroInfo.cd_time;
                 lastTimes = HeroInfo.cd_times;
@@ -151,6 +151,7 @@ namespace Hero
                     if (hasfinish)
                     {
                         skillState = SkillState.CDFinished;
+                        checkHaveA();
                     }
                 }
                 else
@@ -159,6 +160,7 @@ namespace Hero
                     if (lastTime < 1)
                     {
                         skillState = SkillState.CDFinished;
+                        checkHaveA();
                     }
                 }
             }
@@ -399,6 +401,7 @@ namespace Hero
 
             Size avator_size = new Size(getInt(50), getInt(60));
             a.image = new Bitmap(img, avator_size);
+            img.Dispose();
 
             // The top 39 scaled pixels start or cancel the cooldown. The strip below splits in
             // half for the left and right item toggles, e.g. 25 by 21 each at bit 1.
@@ -457,6 +460,7 @@ namespace Hero
                         float gg = 42 * ((float)lastTimes[i] / (float)lastMaxTimes[i]);
                         
                         p.FillRectangle(b, 4, 4 + i * 12, gg, 11);
+                        b.Dispose();
                         p.DrawString(v.ToString(), fc, fc_back, 
                             new RectangleF(5, 4 + i * 12 + 1, 42, 11), format);
                         p.DrawString(v.ToString(), fc, Brushes.White, new RectangleF(4, 4 + i * 12, 42, 11), format);
@@ -472,16 +476,20 @@ namespace Hero
                     float gg = 42 * ((float)lastTime / (float)lastMaxTime);
 
                     p.FillRectangle(b, 4, 4, gg, 35);
+                    b.Dispose();
                     
                     p.DrawString(lastTime.ToString(), fc, fc_back, new RectangleF(5, 19, 42, 11), format);
                     p.DrawString(lastTime.ToString(), fc, Brushes.White, new RectangleF(4, 18, 42, 11), format);
                 }
             }
 
-            if (IsDrawHeroCnName)
+            if (IsDrawHeroCnName && HeroInfo != null)
             {
-                p.DrawString(HeroInfo.name_cn, new Font(config.font_family_name, 7, FontStyle.Bold), Brushes.White, new Point(0, 0));
+                p.DrawString(HeroInfo.name_cn, fc, Brushes.White, new Point(0, 0));
             }
+            fc.Dispose();
+            fc_back.Dispose();
+            format.Dispose();
             // Disposes the caller's Graphics, so nothing may draw on it afterwards.
             p.Dispose();
         }
@@ -496,10 +504,13 @@ namespace Hero
             Rectangle cutRect = new Rectangle(StartPoint.X + (HeadImgSize.Width + HeadImgDistance) * index, StartPoint.Y,
                 HeadImgSize.Width, HeadImgSize.Height);
             
-            Graphics.FromImage(cutBg).DrawImage(background,
+            Graphics g = Graphics.FromImage(cutBg);
+            g.DrawImage(background,
                     new Rectangle(0, 0, HeadImgSize.Width, HeadImgSize.Height), cutRect, GraphicsUnit.Pixel);
+            g.Dispose();
 
             string heroName = ImageMatcher.findHero(cutBg, inLeft, index).Replace("~", "");
+            cutBg.Dispose();
             if (heroName == "none")
             {
                 return null;
@@ -555,6 +566,7 @@ namespace Hero
                             Color.FromArgb(255, colorBack), Color.FromArgb(200, colorBack), LinearGradientMode.Vertical);
                         b.SetBlendTriangularShape(0.5f);
                         g.FillRectangle(b, 4, 4 + i * 12, 42, 11);
+                        b.Dispose();
                     }
                 }
                 else
@@ -563,6 +575,7 @@ namespace Hero
                         Color.FromArgb(255, colorBack), Color.FromArgb(200, colorBack), LinearGradientMode.Vertical);
                     b.SetBlendTriangularShape(0.5f);
                     g.FillRectangle(b, 4, 4, 42, 35);
+                    b.Dispose();
                 }
             }
             else
@@ -576,6 +589,7 @@ namespace Hero
                         b.SetBlendTriangularShape(0.5f);
 
                         g.FillRectangle(b, 4, 4 + i * 12, 42, 11);
+                        b.Dispose();
                     }
                 }
                 else
@@ -585,6 +599,7 @@ namespace Hero
                     b.SetBlendTriangularShape(0.5f);
 
                     g.FillRectangle(b, 4, 4, 42, 35);
+                    b.Dispose();
                 }
             }
 
@@ -596,10 +611,15 @@ namespace Hero
             ileft = config.static_path + ileft;
             iright = config.static_path + iright;
 
-            g.DrawImage(Image.FromFile(ileft), 
+            Image imgLeft = Image.FromFile(ileft), imgRight = Image.FromFile(iright);
+            g.DrawImage(imgLeft, 
                 new Rectangle(4, 41, 20, 16));
-            g.DrawImage(Image.FromFile(iright),
+            g.DrawImage(imgRight,
                 new Rectangle(26, 41, 20, 16));
+            imgLeft.Dispose();
+            imgRight.Dispose();
+            BackColor.Dispose();
+            g.Dispose();
 
             return img;
         }

@@ -29,10 +29,15 @@ namespace Hero
                     rect=new Rectangle(10, 0, 51, 36);
                 }
                 
-                Graphics.FromImage(readyimg).DrawImage(Image.FromFile(v),
+                Image heroImg = Image.FromFile(v);
+                Graphics g = Graphics.FromImage(readyimg);
+                g.DrawImage(heroImg,
                         new Rectangle(0, 0, 51, 36), rect,
                         GraphicsUnit.Pixel);
+                g.Dispose();
+                heroImg.Dispose();
                 float s = compareHash(CutImage, readyimg);
+                readyimg.Dispose();
                 if (s > maxHash)
                 {
                     maxHash = s;
@@ -98,6 +103,8 @@ namespace Hero
                     arr[(h) * small.Width + w] = value;
                 }
             }
+            thumBitmap.Dispose();
+            small.Dispose();
             int avg = 0;
             for (int i = 0; i < (arr.Length); i++)
             {

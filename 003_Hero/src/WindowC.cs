@@ -87,6 +87,10 @@ namespace Hero
 
         private void render()
         {
+            foreach (Avator a in avators)
+            {
+                a.image.Dispose();
+            }
             avators.Clear();
             foreach (Hero h in heros)
             {

@@ -47,6 +47,7 @@ namespace Hero
                         rr.from_left = ((p[0] == "l" ? true : false));
                         rr.x = int.Parse(p[1]);
                         rr.y = int.Parse(p[2]);
+                        rr.img.Dispose();
                         rr.img = Image.FromFile(fi.FullName);
                         rr.width = rr.img.Width;
                         rr.height = rr.img.Height;
@@ -59,7 +60,7 @@ namespace Hero
                         {
                             rr.root_bit = default_root_bit;
                         }
-                        dic.Add(item.Name, rr);
+                        dic[item.Name] = rr;
                     }
 
                     have_init = true;
