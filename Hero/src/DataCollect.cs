@@ -79,7 +79,7 @@ namespace Hero
                     WebClient MyWebClient = new WebClient();
                     MyWebClient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
 
-                    String pageHtml = MyWebClient.UploadString(SendUrl, bodyStr);
+                    MyWebClient.UploadString(SendUrl, bodyStr);
                 }
                 catch (Exception)
                 {

@@ -191,7 +191,7 @@ namespace Hero
         /// <summary>
         /// BMP bytes of a copy of img, or null for a null image.
         /// </summary>
-        public byte[] GetByteImage(System.Drawing.Image img)
+        public byte[] GetByteImage(Image img)
         {
             byte[] imageBytes = null;
             if (img != null)
@@ -202,7 +202,7 @@ namespace Hero
                     bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
                     imageBytes = new byte[ms.Length];
                     ms.Position = 0;
-                    ms.Read(imageBytes, 0, System.Convert.ToInt32(imageBytes.Length));
+                    ms.Read(imageBytes, 0, imageBytes.Length);
                     bmp.Dispose();
                 }
             }
@@ -237,7 +237,7 @@ namespace Hero
 
         /// <summary>
         /// cd_time is either one integer for a single countdown or three values written as a/b/c.
-        /// In single mode cd_times stays {0,0,0); in split mode cd_time stays 120. An empty
+        /// In single mode cd_times stays {0,0,0}; in split mode cd_time stays 120. An empty
         /// dictionary leaves all defaults.
         /// </summary>
         public HeroInfo(Dictionary<string, string> data)
@@ -299,7 +299,7 @@ namespace Hero
             // The stream is left open because a GDI+ Bitmap reads from its source stream for its
             // whole lifetime.
             byte[] arr = Convert.FromBase64String(base64string);
-            System.IO.MemoryStream ms = new System.IO.MemoryStream(arr);
+            MemoryStream ms = new MemoryStream(arr);
             Bitmap bmp = new Bitmap(ms);
 
             return bmp;
@@ -398,16 +398,14 @@ namespace Hero
             a.width = getInt(50);
             a.height = getInt(60);
 
-
-            Size avator_size = new Size(getInt(50), getInt(60));
-            a.image = new Bitmap(img, avator_size);
+            a.image = new Bitmap(img, a.width, a.height);
             img.Dispose();
 
             // The top 39 scaled pixels start or cancel the cooldown. The strip below splits in
             // half for the left and right item toggles, e.g. 25 by 21 each at bit 1.
             addClickEvent("hero" + this.index.ToString(), new Point(a.x, a.y), new Point(a.x + a.width, a.y + getInt(39)));
-            addClickEvent("item_left" + this.index.ToString(), new Point(a.x, a.y + getInt(39)), new Point(a.x + (int)(a.width / 2), a.y + a.height));
-            addClickEvent("item_right" + this.index.ToString(), new Point(a.x + (int)(a.width / 2), a.y + getInt(39)), new Point(a.x + a.width, a.y + a.height));
+            addClickEvent("item_left" + this.index.ToString(), new Point(a.x, a.y + getInt(39)), new Point(a.x + a.width / 2, a.y + a.height));
+            addClickEvent("item_right" + this.index.ToString(), new Point(a.x + a.width / 2, a.y + getInt(39)), new Point(a.x + a.width, a.y + a.height));
 
             return a;
         }
@@ -457,7 +455,7 @@ namespace Hero
                         b.SetBlendTriangularShape(0.5f);
 
                         // Bar width is the remaining share of 42 pixels, e.g. 40 of 80 gives 21.
-                        float gg = 42 * ((float)lastTimes[i] / (float)lastMaxTimes[i]);
+                        float gg = 42 * ((float)lastTimes[i] / lastMaxTimes[i]);
                         
                         p.FillRectangle(b, 4, 4 + i * 12, gg, 11);
                         b.Dispose();
@@ -473,7 +471,7 @@ namespace Hero
                         Color.FromArgb(255, colorBack), Color.FromArgb(200, colorBack), LinearGradientMode.Vertical);
                     b.SetBlendTriangularShape(0.5f);
 
-                    float gg = 42 * ((float)lastTime / (float)lastMaxTime);
+                    float gg = 42 * ((float)lastTime / lastMaxTime);
 
                     p.FillRectangle(b, 4, 4, gg, 35);
                     b.Dispose();
@@ -524,12 +522,11 @@ namespace Hero
         /// </summary>
         public Image drawAvator()
         {
-            int colori = index;
             Image img = Image.FromFile(config.static_path + "/img/avator_back.png");
             Graphics g = Graphics.FromImage(img);
             if (inLeft)
             {
-                switch (colori)
+                switch (index)
                 {
                     case 0: colorBack = Color.FromArgb(53, 97, 246); break;
                     case 1: colorBack = Color.FromArgb(40, 216, 122); break;
@@ -541,7 +538,7 @@ namespace Hero
             }
             else
             {
-                switch (colori)
+                switch (index)
                 {
                     case 0: colorBack = Color.FromArgb(254, 134, 194); break;
                     case 1: colorBack = Color.FromArgb(161, 180, 71); break;

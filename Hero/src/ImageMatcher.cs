@@ -74,7 +74,7 @@ namespace Hero
             {
                 if (hasha[i] == hashb[i]) equ++;
             }
-            return ((float)equ) / ((float)len);
+            return equ / len;
         }
 
         /// <summary>
@@ -98,19 +98,19 @@ namespace Hero
                     Color originalColor = thumBitmap.GetPixel(w, h);
 
                     //获得每个点的灰度值
-                    byte value = (byte)(((int)originalColor.R * 30 + (int)originalColor.G * 59 + (int)originalColor.B * 11)
+                    byte value = (byte)((originalColor.R * 30 + originalColor.G * 59 + originalColor.B * 11)
                         / 100);
-                    arr[(h) * small.Width + w] = value;
+                    arr[h * small.Width + w] = value;
                 }
             }
             thumBitmap.Dispose();
             small.Dispose();
             int avg = 0;
-            for (int i = 0; i < (arr.Length); i++)
+            for (int i = 0; i < arr.Length; i++)
             {
                 avg += arr[i];
             }
-            byte pinjun = Convert.ToByte(avg / (arr.Length));
+            byte pinjun = Convert.ToByte(avg / arr.Length);
             bool[] avg_bool = new bool[arr.Length];
             for (int i = 0; i < arr.Length; i++)
             {

@@ -42,12 +42,10 @@ namespace Hero
                         FileInfo fi = item.GetFiles()[0];
                         string[] p = fi.Name.Replace(fi.Extension, "").Split('_');
                         reference rr = new reference();
-                        rr.img = Image.FromFile(fi.FullName);
 
-                        rr.from_left = ((p[0] == "l" ? true : false));
+                        rr.from_left = p[0] == "l";
                         rr.x = int.Parse(p[1]);
                         rr.y = int.Parse(p[2]);
-                        rr.img.Dispose();
                         rr.img = Image.FromFile(fi.FullName);
                         rr.width = rr.img.Width;
                         rr.height = rr.img.Height;

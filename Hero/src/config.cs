@@ -40,9 +40,9 @@ namespace Hero
         /// </summary>
         public static string window_name = debug ? "ShadowMap" : "Dota 2";
 
-        public static string thread_name = debug.Equals(true) ? "ShadowMap" : "dota2";
-        public static string class_name = debug.Equals(true) ? "Direct3DWindowClass" : "SDL_app";
-        public static string collect_send_url = debug.Equals(true)?"http://collector.example/collect/set" : "http://collector.example/collect/set";
+        public static string thread_name = debug ? "ShadowMap" : "dota2";
+        public static string class_name = debug ? "Direct3DWindowClass" : "SDL_app";
+        public static string collect_send_url = debug?"http://collector.example/collect/set" : "http://collector.example/collect/set";
         public static string mmf_file = "mmf.temp";
         public static string mmf_name = "mmf_temp";
 
