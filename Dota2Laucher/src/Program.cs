@@ -31,7 +31,7 @@ namespace Dota2Laucher
                 Application.Exit();
                 return;
             }
-            if (!File.Exists(config.uf))
+            if (!File.Exists(config.update_xml))
             {
                MessageBox.Show("未找应用信息");
                 
@@ -43,7 +43,7 @@ namespace Dota2Laucher
             // the updater rewrites it.
             System.Diagnostics.Process.Start(config.update_exe);
             XmlDocument x = new XmlDocument();
-            x.Load(config.uf);
+            x.Load(config.update_xml);
             // A missing node makes SelectSingleNode return null and this line throw.
             String v = x.SelectSingleNode("/root/local/Version").InnerText;
             String f = x.SelectSingleNode("/root/local/EntryPoint").InnerText;

@@ -9,7 +9,7 @@ namespace Dota2Laucher
   class config
     {
       public config(){}
-      public  static string uf = "update.xml";
+      public  static string update_xml = "update.xml";
       public static string update_exe = "UpdateDift.exe"; 
     
     }

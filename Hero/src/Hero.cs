@@ -455,9 +455,9 @@ namespace Hero
                         b.SetBlendTriangularShape(0.5f);
 
                         // Bar width is the remaining share of 42 pixels, e.g. 40 of 80 gives 21.
-                        float gg = 42 * ((float)lastTimes[i] / lastMaxTimes[i]);
+                        float barWidth = 42 * ((float)lastTimes[i] / lastMaxTimes[i]);
                         
-                        p.FillRectangle(b, 4, 4 + i * 12, gg, 11);
+                        p.FillRectangle(b, 4, 4 + i * 12, barWidth, 11);
                         b.Dispose();
                         p.DrawString(v.ToString(), fc, fc_back, 
                             new RectangleF(5, 4 + i * 12 + 1, 42, 11), format);
@@ -471,9 +471,9 @@ namespace Hero
                         Color.FromArgb(255, colorBack), Color.FromArgb(200, colorBack), LinearGradientMode.Vertical);
                     b.SetBlendTriangularShape(0.5f);
 
-                    float gg = 42 * ((float)lastTime / lastMaxTime);
+                    float barWidth = 42 * ((float)lastTime / lastMaxTime);
 
-                    p.FillRectangle(b, 4, 4, gg, 35);
+                    p.FillRectangle(b, 4, 4, barWidth, 35);
                     b.Dispose();
                     
                     p.DrawString(lastTime.ToString(), fc, fc_back, new RectangleF(5, 19, 42, 11), format);
